@@ -3,7 +3,7 @@ namespace RandomPick.Models
     using System;
     using System.Collections.Generic;
 
-    public class RandomList
+    public partial class RandomList
     {
         public Guid Id { get; set; }
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace RandomPick.Models {
 
-    public class RandomList  
+    public partial class RandomList  
     {
         public IList<RandomItem> RandomItems { get; } = new List<RandomItem>();
 
@@ -12,7 +12,7 @@ namespace RandomPick.Models {
 
            var rnd = new Random();
 
-            foreach (var item in RandomItems)
+            foreach (var item in Items)
             {
                 item.Selected = false;
                 // Random values in 1..MaxValue-1 keep real items above the placeholder's ListOrder
@@ -28,7 +28,7 @@ namespace RandomPick.Models {
         /// </summary>
         public RandomItem GetNextItem() {
 
-            var next = RandomItems.Where( x=> !x.Selected).OrderByDescending( x=> x.ListOrder).FirstOrDefault();
+            var next = Items.Where( x=> !x.Selected).OrderByDescending( x=> x.ListOrder).FirstOrDefault();
 
             if (next == null)
                 next = new RandomItem() { ListOrder = 0 };

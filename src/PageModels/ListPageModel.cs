@@ -39,7 +39,7 @@ namespace RandomPick.PageModels
             {
                 // Only "Yes" continues; the whole list is removed from the repository and the page
                 // is popped without animation.
-                var deleteIt = await CoreMethods.DisplayAlert("Reset the List?", "Are you sure you want to everything in the list to marked as not picked?", "Yes", "No");
+                var deleteIt = await CoreMethods.DisplayAlert("Delete the List?", "Are you sure you want to delete the whole list?", "Yes", "No");
                 if (!deleteIt)
                     return;
                 _listRepository.DeleteList(Id);

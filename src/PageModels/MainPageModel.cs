@@ -4,6 +4,7 @@ using FreshMvvm;
 using MarcTron.Plugin;
 using RandomPick.Models;
 using Xamarin.Forms;
+using MenuItem = RandomPick.Models.MenuItem;
 
 namespace RandomPick.PageModels
 {

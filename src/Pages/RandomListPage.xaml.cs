@@ -1,4 +1,4 @@
-using RandomPick.ViewModels;
+using RandomPick.PageModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
