@@ -31,10 +31,10 @@ namespace RandomPick.PageModels
                 catch (Exception)
                 {
                     // What the user typed stays, so they can try again.
-                    await CoreMethods.DisplayAlert("Message Not Sent", "Sorry, your message could not be sent. Please try again later.", "OK", null);
+                    await CoreMethods.DisplayAlert("Message Not Sent", "Sorry, your message could not be sent. Please try again later.", "OK");
                     return;
                 }
-                await CoreMethods.DisplayAlert("Message Sent", "Thanks for your message, we'll get back to you soon.", "OK", null);
+                await CoreMethods.DisplayAlert("Message Sent", "Thanks for your message, we'll get back to you soon.", "OK");
                 await CoreMethods.PopPageModel(false, true);
             }, () => !string.IsNullOrWhiteSpace(EmailAddress) && !string.IsNullOrWhiteSpace(QueryMessage));
         }

@@ -133,6 +133,11 @@ namespace FreshMvvm
 			return modal ? _page.Navigation.PopModalAsync(animate) : _page.Navigation.PopAsync(animate);
 		}
 
+		public Task DisplayAlert(string title, string message, string cancel)
+		{
+			return _page.DisplayAlert(title, message, cancel);
+		}
+
 		public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
 		{
 			return _page.DisplayAlert(title, message, accept, cancel);

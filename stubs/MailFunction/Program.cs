@@ -11,7 +11,11 @@ var app = WebApplication.Create(args);
 var key = app.Configuration["FunctionKey"] ?? "local-function-key";
 var outbox = Directory.CreateDirectory(app.Configuration["Outbox"] ?? "outbox").FullName;
 
-app.MapGet("/api/Send", () => Results.Ok());
+app.MapGet("/api/Send", () =>
+{
+	Console.WriteLine("Woken up");
+	return Results.Ok();
+});
 app.MapPost("/api/Send", async (HttpRequest request) =>
 {
 	if (request.Headers["x-functions-key"] != key)
