@@ -16,6 +16,7 @@ namespace RandomPick.Tests
         [Fact]
         public async Task Pick_GivesEachEntryOnce_ThenItemTapsAndResetUnpick()
         {
+            var app = Host.Start();
             var id = Guid.NewGuid();
             var repository = new ListRepository();
             repository.SaveList(new RandomList
@@ -24,7 +25,6 @@ namespace RandomPick.Tests
                 Items = new[] { "Alien", "Heat", "Up" }.Select(d => new RandomItem { Id = Guid.NewGuid(), Description = d, ListOrder = 1 }).ToList()
             });
             RandomList Stored() => repository.GetAllLists().Single(l => l.Id == id);
-            var app = Host.Start();
             var listsPage = app.Open("Random List");
             listsPage.Find<CollectionView>().SelectedItem = ((RandomListPageModel)listsPage.BindingContext).Lists.Single(l => l.Id == id);
             var page = app.Shown();
