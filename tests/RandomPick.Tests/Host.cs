@@ -23,13 +23,9 @@ namespace RandomPick.Tests
     {
         static Host()
         {
-            var home = Path.Combine(Path.GetTempPath(), "RandomPick.Tests." + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(home, "Documents"));
-            Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("HOME", Path.Combine(Path.GetTempPath(), "RandomPick.Tests." + Guid.NewGuid().ToString("N")));
             Phone.Init();
         }
-
-        public static string Documents => Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 
         public static App Start()
         {
