@@ -59,20 +59,20 @@ namespace FreshMvvm
 	{
 		public static Page ResolvePageModel<T>() where T : FreshBasePageModel
 		{
-			return ResolvePageModel(FreshIOC.Container.Resolve<T>(), null);
+			return ResolvePageModel(FreshIOC.Container.Resolve<T>());
 		}
 
 		/// <summary>
 		/// The page of ...PageModels.XPageModel is ...Pages.XPage. Its BindingContext is set last,
 		/// so it replaces any that the page's XAML made.
 		/// </summary>
-		public static Page ResolvePageModel(FreshBasePageModel pageModel, object initData)
+		public static Page ResolvePageModel(FreshBasePageModel pageModel)
 		{
 			var type = pageModel.GetType();
 			var page = (Page)Activator.CreateInstance(type.Assembly.GetType(type.FullName.Replace("PageModel", "Page"), true));
 			pageModel.CoreMethods = new PageModelCoreMethods(page);
 			page.Appearing += pageModel.OnViewAppearing;
-			pageModel.Init(initData);
+			pageModel.Init(null);
 			page.BindingContext = pageModel;
 			return page;
 		}
@@ -124,7 +124,7 @@ namespace FreshMvvm
 		{
 			var pageModel = FreshIOC.Container.Resolve<T>();
 			setup?.Invoke(pageModel);
-			var page = FreshPageModelResolver.ResolvePageModel(pageModel, null);
+			var page = FreshPageModelResolver.ResolvePageModel(pageModel);
 			return modal ? _page.Navigation.PushModalAsync(page, animate) : _page.Navigation.PushAsync(page, animate);
 		}
 

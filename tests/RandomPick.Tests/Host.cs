@@ -61,6 +61,15 @@ namespace RandomPick.Tests
             Assert.Equal(((BasePageModel)page.BindingContext).ShowXmas, page.Find<AnimationView>(a => a.Animation == "snowing.json").IsVisible);
         }
 
+        /// <summary>
+        /// Taps a list on the Random List page, and returns the page that it opens.
+        /// </summary>
+        public static Page OpenList(this Page listsPage, Guid id)
+        {
+            listsPage.Find<CollectionView>().SelectedItem = ((RandomListPageModel)listsPage.BindingContext).Lists.Single(l => l.Id == id);
+            return listsPage.Navigation.NavigationStack.Last();
+        }
+
         public static void Type(this InputView input, string text)
         {
             ((IElementController)input).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);

@@ -11,13 +11,6 @@ namespace RandomPick.Tests
     {
         static RandomPick.Models.RandomList Stored(Guid id) => new ListRepository().GetAllLists().SingleOrDefault(l => l.Id == id);
 
-        static Page OpenList(Page listsPage, Guid id)
-        {
-            var shown = ((RandomListPageModel)listsPage.BindingContext).Lists.Single(l => l.Id == id);
-            listsPage.Find<CollectionView>().SelectedItem = shown;
-            return listsPage.Navigation.NavigationStack.Last();
-        }
-
         [Fact]
         public async Task Lists_AreMadeEditedKeptOverARestartAndDeleted()
         {
@@ -41,7 +34,7 @@ namespace RandomPick.Tests
 
             var app = Host.Start();
             listsPage = app.Open("Random List");
-            page = OpenList(listsPage, id);
+            page = listsPage.OpenList(id);
             list = (ListPageModel)page.BindingContext;
             Assert.Equal(("Dinner", "What to eat tonight", false), (list.Name, list.Description, list.Editing));
             Assert.Equal(new[] { "pizza", "sushi", "tacos" }, list.ItemList.Select(i => i.Description));

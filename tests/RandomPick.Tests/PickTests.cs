@@ -26,8 +26,7 @@ namespace RandomPick.Tests
             });
             RandomList Stored() => repository.GetAllLists().Single(l => l.Id == id);
             var listsPage = app.Open("Random List");
-            listsPage.Find<CollectionView>().SelectedItem = ((RandomListPageModel)listsPage.BindingContext).Lists.Single(l => l.Id == id);
-            var page = app.Shown();
+            var page = listsPage.OpenList(id);
             var list = (ListPageModel)page.BindingContext;
             var display = FreshIOC.Container.Resolve<IDeviceDisplay>();
             var pick = page.Find<Button>(b => b.Text == "Pick");
