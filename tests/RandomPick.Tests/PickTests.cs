@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using FreshMvvm;
+using MvvmHelpers.Interfaces;
 using RandomPick.Models;
 using RandomPick.PageModels;
 using Xamarin.Essentials.Interfaces;
@@ -60,9 +61,10 @@ namespace RandomPick.Tests
 
             var orders = Stored().Items.Select(i => i.ListOrder).ToList();
             answer = Host.Answer(true);
-            reset.Tap();
+            // Awaited as the button's command, so the file is read only once the reset has saved.
+            await ((IAsyncCommand)reset.Command).ExecuteAsync();
             await answer;
-            await Host.Until(() => Stored().Items.All(i => !i.Selected));
+            Assert.All(Stored().Items, i => Assert.False(i.Selected));
             Assert.NotEqual(orders, Stored().Items.Select(i => i.ListOrder));
         }
     }
