@@ -106,9 +106,9 @@ namespace RandomPick.PageModels
                 // the result.
                 for (int i = 0; i < 50; i++)
                 {
-                    // Next excludes its upper bound, so +1 makes TopNumber reachable; TopNumber
-                    // equal to Int32.MaxValue would overflow to a negative bound and throw.
-                    Value = string.Format("{0:N0}", randonGenerator.Next(BottomNumber, TopNumber + 1));
+                    // NextInt64 excludes its upper bound, so +1 makes TopNumber reachable; the
+                    // bound is a long so that Int32.MaxValue + 1 does not overflow.
+                    Value = string.Format("{0:N0}", randonGenerator.NextInt64(BottomNumber, TopNumber + 1L));
                     await Task.Delay(20);
                 }
                 // Raised after the final value is set so listeners see the result.
