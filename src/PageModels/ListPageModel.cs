@@ -104,9 +104,10 @@ namespace RandomPick.PageModels
                 foreach (var item in itemArray)
                 {
                     var listItem = new RandomItem { Description = item.Trim(), Id = Guid.NewGuid(), ListOrder = random.Next(1, Int32.MaxValue) };
-                    // Skips a description already in the list, compared exactly, so duplicates in
-                    // the same input are also dropped.
-                    if (ItemList.All(itm => itm.Description != listItem.Description))
+                    // Skips an empty description, as a doubled or trailing comma gives, and one
+                    // already in the list, compared exactly, so duplicates in the same input are
+                    // also dropped.
+                    if (listItem.Description.Length > 0 && ItemList.All(itm => itm.Description != listItem.Description))
                         ItemList.Add(listItem);
                 }
                 // CanExecute is refreshed before Execute so the save sees the newly added items;
