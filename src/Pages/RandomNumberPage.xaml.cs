@@ -114,15 +114,17 @@ namespace RandomPick.Pages
                 // and rising.
                 await Task.Delay(25);
 
-                if (!hasFocus)
+                // Checked and reset on the main thread, where the Focused handler reads and sets
+                // them; the frame fades back to the 0.75 it has when the value first appears.
+                await Device.InvokeOnMainThreadAsync(() =>
                 {
-                    Device.InvokeOnMainThreadAsync(() => BtnGo.TranslateTo(0, BtnGo.TranslationY + 75, 350, Easing.Linear));
-                    // Runs off the main thread, unlike the translate above, so the fade to full
-                    // opacity is not marshalled; it also ignores the 0.75 target used when the
-                    // value first appears.
-                    ValueFrame.FadeTo(1, 340);
-                    movedUp = false;
-                }
+                    if (!hasFocus)
+                    {
+                        BtnGo.TranslateTo(0, BtnGo.TranslationY + 75, 350, Easing.Linear);
+                        ValueFrame.FadeTo(.75, 340);
+                        movedUp = false;
+                    }
+                });
             });
         }
     }
