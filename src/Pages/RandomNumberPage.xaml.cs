@@ -114,8 +114,9 @@ namespace RandomPick.Pages
                 // and rising.
                 await Task.Delay(25);
 
-                // Checked and reset on the main thread, where the Focused handler reads and sets
-                // them; the frame fades back to the 0.75 it has when the value first appears.
+                // hasFocus and movedUp are checked and reset on the main thread, where the Focused
+                // handler sets them; the frame fades back to the 0.75 it has when the value first
+                // appears.
                 await Device.InvokeOnMainThreadAsync(() =>
                 {
                     if (!hasFocus)
