@@ -101,14 +101,14 @@ namespace RandomPick.PageModels
             {
                 // Guid-based seed avoids equal seeds from time-based Random when drawn in quick
                 // succession.
-                var randonGenerator = new Random(Guid.NewGuid().GetHashCode());
+                var randomGenerator = new Random(Guid.NewGuid().GetHashCode());
                 // Shows 50 values 20 ms apart, about one second of rolling, and the last one is
                 // the result.
                 for (int i = 0; i < 50; i++)
                 {
                     // NextInt64 excludes its upper bound, so +1 makes TopNumber reachable; the
                     // bound is a long so that Int32.MaxValue + 1 does not overflow.
-                    Value = string.Format("{0:N0}", randonGenerator.NextInt64(BottomNumber, TopNumber + 1L));
+                    Value = string.Format("{0:N0}", randomGenerator.NextInt64(BottomNumber, TopNumber + 1L));
                     await Task.Delay(20);
                 }
                 // Raised after the final value is set so listeners see the result.
