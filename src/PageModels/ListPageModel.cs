@@ -66,8 +66,8 @@ namespace RandomPick.PageModels
             });
 			ResetCommand = new MvvmHelpers.Commands.AsyncCommand (async () =>
             {
-                var saveIt = await CoreMethods.DisplayAlert("Reset the List?", "Are you sure you want to everything in the list to marked as not picked?", "Yes", "No");
-                if (!saveIt)
+                var resetIt = await CoreMethods.DisplayAlert("Reset the List?", "Are you sure you want to everything in the list to marked as not picked?", "Yes", "No");
+                if (!resetIt)
                     return;
                 try
                 {
